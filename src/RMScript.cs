@@ -83,10 +83,7 @@ public partial class RMScript : RandomMap
       }
       if (MaintainCount > 0)
       {
-         // With "<=" the camp can reach MaintainCount + 1 units of this type. Core_MakeCampAtLoc
-         // uses "<" and stops at exactly MaintainCount, so the two kinds of camp cap differently
-         // for the same value.
-         TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<=", MaintainCount);
+         TriggerCondition_PlayerUnitCount(playerID, strDeployUnit, "<", MaintainCount);
       }
       if (!string.IsNullOrEmpty(strReqQuestVar))
       {
