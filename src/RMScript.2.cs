@@ -328,12 +328,10 @@ public partial class RMScript : RandomMap
         // support.
         if (waveIndex >= 2)
         {
-          RandomMap.SwitchToTrigger(this.UtilsWA_SpawnWave(0.0f, wavePlayer, priestWave, 1, 0.0f, waveDirection, pathChoice != 0 ? eastPath : northPath));
+          RandomMap.SwitchToTrigger(this.UtilsWA_SpawnWave(0.0f, wavePlayer, priestWave, 1, 0.0f, waveDirection, pathChoice != 0 ? northPath : eastPath));
           RMScript.TriggerCondition_QuestVarCheck(waveVar, "==", 1);
         }
-        // The main wave takes the path the priest escort did not take, because the ternary is
-        // reversed from the one above. One pathChoice value therefore splits the two groups
-        // between the north and east routes.
+        // The main wave takes the same path as its priest escort.
         RandomMap.SwitchToTrigger(this.UtilsWA_SpawnWave(0.0f, wavePlayer, waves[waveIndex], 1, 0.0f, waveDirection, pathChoice != 0 ? northPath : eastPath));
         // The spawn triggers check the quest variable, not the timer. Anything else that sets this
         // variable to 1 will release the wave early.
