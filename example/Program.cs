@@ -50,10 +50,6 @@ static class Program
       {
          Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Unit {0} {1} player {2} at {3:0.##},{4:0.##}", unit.mID, unit.mProtoUnit, unit.mPlayer, unit.mX, unit.mZ));
       }
-      foreach (RandomMap.Grouping grouping in RandomMap.Groupings)
-      {
-         Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "Grouping {0} {1} player {2} at {3:0.##},{4:0.##} turned {5:0.##}", grouping.mName, grouping.mGrouping, grouping.mPlayer, grouping.mX, grouping.mZ, grouping.mRotation));
-      }
       foreach (RandomMap.Army army in RandomMap.Armies)
       {
          Console.WriteLine("Army " + army.mID + " \"" + army.mName + "\" player " + army.mPlayer + " object defs [" + string.Join(",", army.mObjectDefs) + "]");
