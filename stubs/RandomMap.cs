@@ -6,23 +6,18 @@ using System.Globalization;
 
 public class Class
 {
-   public string mName;
-
    public Class(string strName)
    {
-      mName = strName;
    }
 }
 
 public class Area
 {
-   public string mName;
    public float mX;
    public float mZ;
 
    public Area(string strName, float x, float z)
    {
-      mName = strName;
       mX = x;
       mZ = z;
    }
@@ -30,14 +25,12 @@ public class Area
 
 public class Constraint
 {
-   public string mName;
 }
 
 public class ClassDistanceConstraint : Constraint
 {
    public ClassDistanceConstraint(string strName, Class cClass, float nDistance)
    {
-      mName = strName;
    }
 }
 
@@ -45,7 +38,6 @@ public class EdgeDistanceConstraint : Constraint
 {
    public EdgeDistanceConstraint(string strName, Area aArea, float nDistance)
    {
-      mName = strName;
    }
 }
 
