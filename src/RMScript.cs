@@ -19,6 +19,7 @@ public partial class RMScript : RandomMap
       string campPrefix = "UtilsCA_CAMPA_";
       string deployOption = "true";
       string spawnLoc = null;
+      int loopTrigger = -1;
       int moveTrigger = -1;
       int spawnTrigger = -1;
       int spawnArmy = -1;
@@ -64,12 +65,12 @@ public partial class RMScript : RandomMap
          {
             // The loop trigger re-issues the move to the target on a fixed 19 second timer, so
             // deployed units that stop or get pulled off course are sent back toward the target.
-            CreateTrigger(campPrefix + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
+            loopTrigger = CreateTrigger(campPrefix + m_CurrentCampIndex + "_TRIGGER_LOOP", false, false, true);
             TriggerCondition_Timer(19f);
             TriggerEffect_ArmyMove(playerID, deployArmy, strTargetLoc, "true");
          }
          moveTrigger = CreateTrigger(campPrefix + m_CurrentCampIndex + "_TRIGGER_MOVE", false, false);
-         TriggerEffect_ArmyMove(playerID, deployArmy, strTargetLoc, "true");
+         TriggerEffect_ArmyMove(playerID, deployArmy, strTargetLoc, "true", loopTrigger);
       }
 
       //spawn units while the factory stands and the attack isn't over
