@@ -107,9 +107,9 @@ public partial class RMScript : RandomMap
       int questId = RandomMap.VariableGet("QuestID", -1);
       // The prefixes come from map variables. Defaults give "A01_", "A02_" and "A03_" for the
       // human, AI and village alliances.
-      string humanPrefix = string.Format("A0{0}_", (object) RandomMap.VariableGet("HumanAlliance", 1));
-      string aiPrefix = string.Format("A0{0}_", (object) RandomMap.VariableGet("AIAlliance", 2));
-      string villagePrefix = string.Format("A0{0}_", (object) RandomMap.VariableGet("VillageAlliance", 3));
+      string humanPrefix = string.Format("A0{0}_", RandomMap.VariableGet("HumanAlliance", 1));
+      string aiPrefix = string.Format("A0{0}_", RandomMap.VariableGet("AIAlliance", 2));
+      string villagePrefix = string.Format("A0{0}_", RandomMap.VariableGet("VillageAlliance", 3));
       // The co-op partner uses the human alliance prefix, so player 5 trains the same priest,
       // villager and hero units as player 1.
       string coopPrefix = humanPrefix;
@@ -128,8 +128,8 @@ public partial class RMScript : RandomMap
         RandomMap.SetTriggerRunImmediately(true);
         RMScript.TriggerEffect_ShowProtip("TIP_Shared_AllianceWonder");
       }
-      string humanWonderLocString = RandomMap.GetTriggerLocationString((float) humanWonderLoc.X, (float) humanWonderLoc.Z);
-      string spyglassLocString = RandomMap.GetTriggerLocationString((float) spyglassLoc.X, (float) spyglassLoc.Z);
+      string humanWonderLocString = RandomMap.GetTriggerLocationString(humanWonderLoc.X, humanWonderLoc.Z);
+      string spyglassLocString = RandomMap.GetTriggerLocationString(spyglassLoc.X, spyglassLoc.Z);
       // Everything is forbidden first, and the "Enable Alliance units" trigger then unforbids only
       // priests, villagers, the guard tower and the storehouse. Swapping these steps would leave
       // the whole roster forbidden.
@@ -193,15 +193,15 @@ public partial class RMScript : RandomMap
       RMScript.TriggerEffect_ModifyProtounit(patrolPlayer, this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), RMScript.ModifyProtoUnitFields.RangedBonusVsAbstractVillager, -0.5f);
       RMScript.ObjectDef templeDef = new RMScript.ObjectDef("Temple 1");
       templeDef.AddItem(humanPrefix + "bldg_temple", 1, 0.0f);
-      templeDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction((float) humanTempleLoc.X), RandomMap.ZMetersToFraction((float) humanTempleLoc.Z), 1);
+      templeDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction(humanTempleLoc.X), RandomMap.ZMetersToFraction(humanTempleLoc.Z), 1);
       RMScript.ObjectDef humanPriestsDef = new RMScript.ObjectDef("Priests 1");
       humanPriestsDef.AddItem(humanPrefix + "spc_priest", humanPriestCount, 3f);
       // Priests and villagers spawn 7 m below and left of their building, so they do not overlap
       // its footprint.
-      humanPriestsDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction((float) (humanTempleLoc.X - 7)), RandomMap.ZMetersToFraction((float) (humanTempleLoc.Z - 7)), 1);
+      humanPriestsDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction(humanTempleLoc.X - 7), RandomMap.ZMetersToFraction(humanTempleLoc.Z - 7), 1);
       RMScript.ObjectDef townCenterDef = new RMScript.ObjectDef("TC 1");
       townCenterDef.AddItem(humanPrefix + "bldg_towncenter", 1, 0.0f);
-      townCenterDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction((float) humanTownCenterLoc.X), RandomMap.ZMetersToFraction((float) humanTownCenterLoc.Z), 1);
+      townCenterDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction(humanTownCenterLoc.X), RandomMap.ZMetersToFraction(humanTownCenterLoc.Z), 1);
       RMScript.ObjectDef humanArmyDef = new RMScript.ObjectDef("Army 1");
       humanArmyDef.AddItem(humanPrefix + "civ_villager", humanVillagerCount, 3f);
       humanArmyDef.AddItem(this.UtilsCH_GetScout(humanPlayer), 1, 4f);
@@ -209,32 +209,32 @@ public partial class RMScript : RandomMap
       // 5 at coopHeroLoc instead.
       if (!isCoop)
         humanArmyDef.AddItem(humanPrefix + "hero01", 1, 4f);
-      humanArmyDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction((float) (humanTownCenterLoc.X - 7)), RandomMap.ZMetersToFraction((float) (humanTownCenterLoc.Z - 7)), 1);
+      humanArmyDef.PlaceAtLoc(humanPlayer, RandomMap.XMetersToFraction(humanTownCenterLoc.X - 7), RandomMap.ZMetersToFraction(humanTownCenterLoc.Z - 7), 1);
       if (isCoop)
       {
         RMScript.ObjectDef coopHeroDef = new RMScript.ObjectDef("Hero coop");
         string coopHero = coopPrefix + "hero01";
         coopHeroDef.AddItem(coopHero, 1, 0.0f);
-        coopHeroDef.PlaceAtLoc(coopPlayer, RandomMap.XMetersToFraction((float) coopHeroLoc.X), RandomMap.ZMetersToFraction((float) coopHeroLoc.Z), 1);
+        coopHeroDef.PlaceAtLoc(coopPlayer, RandomMap.XMetersToFraction(coopHeroLoc.X), RandomMap.ZMetersToFraction(coopHeroLoc.Z), 1);
         // Each co-op building is recruited through the co-op hero. The arguments give the building
         // type, unit type, train time and cap: 10 infantry, 5 ranged and 3 cavalry.
-        this.UtilsCT_CreateRecruitBuildingAndTriggers("COOP_Barracks", coopPlayer, 8, coopHero, RandomMap.XMetersToFraction((float) (coopHeroLoc.X - 15)), RandomMap.ZMetersToFraction((float) (coopHeroLoc.Z - 20)), "eg_bldg_barracks", "eg_inf_khopesh_c", 6f, 10);
-        this.UtilsCT_CreateRecruitBuildingAndTriggers("COOP_Ranged", coopPlayer, 8, coopHero, RandomMap.XMetersToFraction((float) (coopHeroLoc.X - 10)), RandomMap.ZMetersToFraction((float) (coopHeroLoc.Z + 5)), "NPC_Badari_SlingerRange", "eg_arc_nomadarc_c", 6f, 5);
-        this.UtilsCT_CreateRecruitBuildingAndTriggers("COOP_Cavalry", coopPlayer, 8, coopHero, RandomMap.XMetersToFraction((float) (coopHeroLoc.X + 10)), RandomMap.ZMetersToFraction((float) (coopHeroLoc.Z - 10)), "eg_bldg_stables", "eg_cav_nomadcav_e", 12f, 3);
-        string coopHeroLocString = RandomMap.GetTriggerLocationString((float) coopHeroLoc.X, (float) coopHeroLoc.Z);
+        this.UtilsCT_CreateRecruitBuildingAndTriggers("COOP_Barracks", coopPlayer, 8, coopHero, RandomMap.XMetersToFraction(coopHeroLoc.X - 15), RandomMap.ZMetersToFraction(coopHeroLoc.Z - 20), "eg_bldg_barracks", "eg_inf_khopesh_c", 6f, 10);
+        this.UtilsCT_CreateRecruitBuildingAndTriggers("COOP_Ranged", coopPlayer, 8, coopHero, RandomMap.XMetersToFraction(coopHeroLoc.X - 10), RandomMap.ZMetersToFraction(coopHeroLoc.Z + 5), "NPC_Badari_SlingerRange", "eg_arc_nomadarc_c", 6f, 5);
+        this.UtilsCT_CreateRecruitBuildingAndTriggers("COOP_Cavalry", coopPlayer, 8, coopHero, RandomMap.XMetersToFraction(coopHeroLoc.X + 10), RandomMap.ZMetersToFraction(coopHeroLoc.Z - 10), "eg_bldg_stables", "eg_cav_nomadcav_e", 12f, 3);
+        string coopHeroLocString = RandomMap.GetTriggerLocationString(coopHeroLoc.X, coopHeroLoc.Z);
         // The camp's location string and fractions both come from coopHeroLoc, so the camp sits on
         // the hero's start point.
-        RandomMap.SwitchToTrigger(this.UtilsCA_MakeCampAtLoc(coopPlayer, "", coopHero, 0.0f, 10f, coopHeroLocString, cSpawnerClass, RandomMap.XMetersToFraction((float) coopHeroLoc.X), RandomMap.ZMetersToFraction((float) coopHeroLoc.Z), "", 1));
+        RandomMap.SwitchToTrigger(this.UtilsCA_MakeCampAtLoc(coopPlayer, "", coopHero, 0.0f, 10f, coopHeroLocString, cSpawnerClass, RandomMap.XMetersToFraction(coopHeroLoc.X), RandomMap.ZMetersToFraction(coopHeroLoc.Z), "", 1));
         RMScript.TriggerEffect_FlareMinimap(coopPlayer, 3f, coopHeroLocString, "true");
       }
       RMScript.ObjectDef aiPriestsDef = new RMScript.ObjectDef("Priests 2");
       aiPriestsDef.AddItem(aiPrefix + "bldg_temple", 1, 0.0f);
       aiPriestsDef.AddItem(aiPrefix + "spc_priest", aiPriestCount, 7f);
       aiPriestsDef.AddItem(aiPrefix + "civ_villager", aiVillagerCount, 7f);
-      aiPriestsDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction((float) aiTempleLoc.X), RandomMap.ZMetersToFraction((float) aiTempleLoc.Z), 1);
+      aiPriestsDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction(aiTempleLoc.X), RandomMap.ZMetersToFraction(aiTempleLoc.Z), 1);
       RMScript.ObjectDef aiArmyDef = new RMScript.ObjectDef("Army 2");
       aiArmyDef.AddItem(aiPrefix + "bldg_towncenter", 1, 0.0f);
-      aiArmyDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction((float) aiTownCenterLoc.X), RandomMap.ZMetersToFraction((float) aiTownCenterLoc.Z), 1);
+      aiArmyDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction(aiTownCenterLoc.X), RandomMap.ZMetersToFraction(aiTownCenterLoc.Z), 1);
       RandomMap.SwitchToTrigger(RandomMap.CreateTrigger("Spyglass Spawn"));
       RandomMap.SetTriggerRunImmediately(true);
       RMScript.TriggerEffect_UnitCreate(humanPlayer, "SpyglassRevealer", spyglassLocString);
@@ -313,7 +313,7 @@ public partial class RMScript : RandomMap
         int pathChoice = RandomMap.RandInt(0, 1);
         // Each wave is scheduled at a fixed step after the first: 120 + 130 * waveIndex seconds.
         // Wave 0 fires at 120 s, wave 1 at 250 s and wave 3 at 510 s.
-        float waveTime = firstWaveDelay + waveInterval * (float) waveIndex;
+        float waveTime = firstWaveDelay + waveInterval * waveIndex;
         int palaceIndex = -1;
         string waveVar = "SendWaveAttack" + waveIndex.ToString();
         // The last two waves are tied to palace-health quest variables instead of a timer-only
@@ -762,7 +762,7 @@ public partial class RMScript : RandomMap
             rotatedRoute.Add(patrolRoutes[routeIndex][(offset + pointIndex) % patrolRoutes[routeIndex].Count]);
           rotatedRoutes.Add(rotatedRoute);
         }
-        patrolRoutes.AddRange((IEnumerable<List<RMScript.Vector<int>>>) rotatedRoutes);
+        patrolRoutes.AddRange(rotatedRoutes);
       }
       // This counts only the solo or rotated routes: 3 solo, 6 co-op. The two strong routes are
       // appended afterwards and must stay last, because the deploy size below depends on their
@@ -786,7 +786,7 @@ public partial class RMScript : RandomMap
       for (int routeIndex = 0; routeIndex < patrolRoutes.Count; ++routeIndex)
       {
         patrolArmy = RandomMap.CreateArmy(patrolPlayer, "Patrol army " + routeIndex.ToString());
-        patrolStartLoc = RandomMap.GetTriggerLocationString((float) patrolRoutes[routeIndex][0].X, (float) patrolRoutes[routeIndex][0].Z);
+        patrolStartLoc = RandomMap.GetTriggerLocationString(patrolRoutes[routeIndex][0].X, patrolRoutes[routeIndex][0].Z);
         // The last strongPatrolCount routes, routes 4 and 5, deploy 4 units each. Every other
         // route deploys unitsPerPatrol units. Reordering patrolRoutes moves the strong patrols.
         RMScript.TriggerEffect_ArmyDeploy(patrolPlayer, patrolArmy, this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), patrolStartLoc, patrolRoutes.Count - routeIndex <= strongPatrolCount ? strongPatrolSize : unitsPerPatrol, "true");
@@ -805,7 +805,7 @@ public partial class RMScript : RandomMap
       // The patrol camp sits 25 m diagonally off the AI town center, at 418,408.
       campLoc.X = aiTownCenterLoc.X + 25;
       campLoc.Z = aiTownCenterLoc.Z + 25;
-      string campLocString = RandomMap.GetTriggerLocationString((float) campLoc.X, (float) campLoc.Z);
+      string campLocString = RandomMap.GetTriggerLocationString(campLoc.X, campLoc.Z);
       RandomMap.CreateTrigger("Initial Patrol Quest Vars");
       RandomMap.SetTriggerRunImmediately(true);
       // Both patrol quest variables start at 1. "Patrol Increase 1" and "Patrol Increase 2" later
@@ -815,11 +815,11 @@ public partial class RMScript : RandomMap
       int strongPatrolUnits = strongPatrolSize * strongPatrolCount;
       // The camp caps grow with each patrol stage. Solo: 3*1+8 = 11, then 3*2+8 = 14, then 3*3+8 =
       // 17. Co-op: 6*2+8 = 20, then 26, then 32. The strong patrols' 8 units are always included.
-      this.UtilsCA_MakeCampAtLoc(patrolPlayer, "", this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), 0.0f, 20f, campLocString, cSpawnerClass, RandomMap.XMetersToFraction((float) campLoc.X), RandomMap.ZMetersToFraction((float) campLoc.Z), "", basePatrolCount * unitsPerPatrol + strongPatrolUnits);
+      this.UtilsCA_MakeCampAtLoc(patrolPlayer, "", this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), 0.0f, 20f, campLocString, cSpawnerClass, RandomMap.XMetersToFraction(campLoc.X), RandomMap.ZMetersToFraction(campLoc.Z), "", basePatrolCount * unitsPerPatrol + strongPatrolUnits);
       // This camp and the next are named after IncreasePatrol1 and IncreasePatrol2. The matching
       // increase triggers reset those variables to 0 when they fire.
-      this.UtilsCA_MakeCampAtLoc(patrolPlayer, "", this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), 5f, 20f, campLocString, cSpawnerClass, RandomMap.XMetersToFraction((float) campLoc.X), RandomMap.ZMetersToFraction((float) campLoc.Z), "IncreasePatrol1", basePatrolCount * (unitsPerPatrol + 1) + strongPatrolUnits);
-      this.UtilsCA_MakeCampAtLoc(patrolPlayer, "", this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), 5f, 20f, campLocString, cSpawnerClass, RandomMap.XMetersToFraction((float) campLoc.X), RandomMap.ZMetersToFraction((float) campLoc.Z), "IncreasePatrol2", basePatrolCount * (unitsPerPatrol + 2) + strongPatrolUnits);
+      this.UtilsCA_MakeCampAtLoc(patrolPlayer, "", this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), 5f, 20f, campLocString, cSpawnerClass, RandomMap.XMetersToFraction(campLoc.X), RandomMap.ZMetersToFraction(campLoc.Z), "IncreasePatrol1", basePatrolCount * (unitsPerPatrol + 1) + strongPatrolUnits);
+      this.UtilsCA_MakeCampAtLoc(patrolPlayer, "", this.UtilsCH_GetCivUnitBuiltBy_CAV01(aiPlayer, 2, 2), 5f, 20f, campLocString, cSpawnerClass, RandomMap.XMetersToFraction(campLoc.X), RandomMap.ZMetersToFraction(campLoc.Z), "IncreasePatrol2", basePatrolCount * (unitsPerPatrol + 2) + strongPatrolUnits);
       RandomMap.CreateTrigger("Patrol Increase 1");
       RandomMap.SetTriggerOr(true);
       RandomMap.RemoveTriggerCondition("Always");
