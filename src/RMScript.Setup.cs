@@ -148,9 +148,8 @@ public partial class RMScript : RandomMap
         RMScript.TriggerEffect_UnforbidAndEnableUnit(coopPlayer, coopPrefix + "spc_priest");
         RMScript.TriggerEffect_UnforbidAndEnableUnit(coopPlayer, coopPrefix + "civ_villager");
       }
-      // Tech status 2 matches m_TechStatusActive, so these techs are applied as active.
-      RMScript.TriggerEffect_SetTechStatus(villagePlayer, 1319, 2);
-      RMScript.TriggerEffect_SetTechStatus(aiPlayer, 593, 2);
+      RMScript.TriggerEffect_SetTechStatus(villagePlayer, 1319, this.m_TechStatusActive);
+      RMScript.TriggerEffect_SetTechStatus(aiPlayer, 593, this.m_TechStatusActive);
       RMScript.TechLevelSet techLevelSet = new RMScript.TechLevelSet();
       techLevelSet.PlayerAge = 4;
       techLevelSet.TOW_TechLevel = 4;
@@ -177,9 +176,8 @@ public partial class RMScript : RandomMap
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedBonusVsShip, 5f);
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedBonusVsBuilding, 9f);
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiPrefix + "bldg_towncenter", RMScript.ModifyProtoUnitFields.PopCapAddition, 70f);
-      // Civ 2 is looked up by number here, matching aiPlayer. The towers are modified under both
-      // the civ prefix and the alliance prefix.
-      string civPrefix = this.Core_GetCivPrefix(RandomMap.GetPlayerCiv(2));
+      // The towers are modified under both the civ prefix and the alliance prefix.
+      string civPrefix = this.Core_GetCivPrefix(RandomMap.GetPlayerCiv(aiPlayer));
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, civPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.Hitpoints, 10000f);
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, civPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedAttackPierce, 50f);
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, civPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedBonusVsBuilding, 4f);

@@ -91,7 +91,7 @@ public partial class RMScript : RandomMap
          TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
       }
       // Spawning stops once the player reaches 180 population, whatever MaintainCount allows.
-      TriggerCondition_PlayerPopulation(playerID, "<", 180);
+      TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
       // Setting the quest var ATTACK_COMPLETE to anything but 0 stops every camp built by these
       // helpers.
       TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
@@ -218,7 +218,7 @@ public partial class RMScript : RandomMap
       {
          TriggerCondition_QuestVarCheck(strReqQuestVar, "==", 0);
       }
-      TriggerCondition_PlayerPopulation(playerID, "<", 180);
+      TriggerCondition_PlayerPopulation(playerID, "<", m_MaxPopAllowed);
       TriggerCondition_QuestVarCheck("ATTACK_COMPLETE", "==", 0);
       TriggerEffect_ArmyDeploy(playerID, deployArmy, strDeployUnit, spawnLoc, 1, deployOption);
       if (moveTrigger > -1)
