@@ -177,10 +177,10 @@ public partial class RMScript : RandomMap
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedBonusVsBuilding, 9f);
       RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiPrefix + "bldg_towncenter", RMScript.ModifyProtoUnitFields.PopCapAddition, 70f);
       // The towers are modified under both the civ prefix and the alliance prefix.
-      string civPrefix = this.Core_GetCivPrefix(RandomMap.GetPlayerCiv(aiPlayer));
-      RMScript.TriggerEffect_ModifyProtounit(aiPlayer, civPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.Hitpoints, 10000f);
-      RMScript.TriggerEffect_ModifyProtounit(aiPlayer, civPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedAttackPierce, 50f);
-      RMScript.TriggerEffect_ModifyProtounit(aiPlayer, civPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedBonusVsBuilding, 4f);
+      string aiCivPrefix = this.Core_GetCivPrefix(RandomMap.GetPlayerCiv(aiPlayer));
+      RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiCivPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.Hitpoints, 10000f);
+      RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiCivPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedAttackPierce, 50f);
+      RMScript.TriggerEffect_ModifyProtounit(aiPlayer, aiCivPrefix + "bldg_guardtower", RMScript.ModifyProtoUnitFields.RangedBonusVsBuilding, 4f);
       RMScript.TriggerEffect_ModifyProtounit(villagePlayer, villagePrefix + "civ_villager", RMScript.ModifyProtoUnitFields.Hitpoints, 300f);
       RMScript.TriggerEffect_ModifyProtounit(villagePlayer, villagePrefix + "civ_villager", RMScript.ModifyProtoUnitFields.HandAttackCrush, -4f);
       RMScript.TriggerEffect_ModifyProtounit(coopPlayer, "Qst_SpawnPoint2", RMScript.ModifyProtoUnitFields.PopCapAddition, 32f);

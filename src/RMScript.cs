@@ -364,24 +364,24 @@ public partial class RMScript : RandomMap
       void PreInitSetup()
       {
          //***P01 (human)***
-            string P01vc = string.Format("A0{0}_", RandomMap.VariableGet("HumanAlliance", 1));
-            string P01_CivString = Core_GetCivPrefix(RandomMap.GetPlayerCiv(1));
+            string humanPrefix = string.Format("A0{0}_", RandomMap.VariableGet("HumanAlliance", 1));
+            string humanCivPrefix = Core_GetCivPrefix(RandomMap.GetPlayerCiv(1));
 
-	         RandomMap.AddObjectReplacement("Ce_Bldg_LookoutTower", P01_CivString+"Bldg_LookoutTower");
-	         RandomMap.AddObjectReplacement("Ce_WallStraight2", P01vc+"WallStraight2");
-	         RandomMap.AddObjectReplacement("Ce_WallStraight5", P01vc+"WallStraight5");
-	         RandomMap.AddObjectReplacement("Ce_WallConnector", P01vc+"WallConnector");
+	         RandomMap.AddObjectReplacement("Ce_Bldg_LookoutTower", humanCivPrefix+"Bldg_LookoutTower");
+	         RandomMap.AddObjectReplacement("Ce_WallStraight2", humanPrefix+"WallStraight2");
+	         RandomMap.AddObjectReplacement("Ce_WallStraight5", humanPrefix+"WallStraight5");
+	         RandomMap.AddObjectReplacement("Ce_WallConnector", humanPrefix+"WallConnector");
 	         // The human's storehouse placeholder turns into that alliance's wonder foundation,
 	         // which is the target of the race.
-	         RandomMap.AddObjectReplacement("Gr_Cap_StoreHouse", P01vc+"Bldg_WonderFoundation");
+	         RandomMap.AddObjectReplacement("Gr_Cap_StoreHouse", humanPrefix+"Bldg_WonderFoundation");
 
          //***P02 (AI)***
-            string P02_CivString = Core_GetCivPrefix(RandomMap.GetPlayerCiv(2));
+            string aiCivPrefix = Core_GetCivPrefix(RandomMap.GetPlayerCiv(2));
 
-            RandomMap.AddObjectReplacement("Pe_Bldg_LookoutTower", P02_CivString+"Bldg_LookoutTower");
-            RandomMap.AddObjectReplacement("Pe_Bldg_House", P02_CivString+"Bldg_House");
-            RandomMap.AddObjectReplacement("Pe_Bldg_Storehouse", P02_CivString+"Bldg_Storehouse");
-            RandomMap.AddObjectReplacement("Pe_Bldg_GuardTower", P02_CivString+"Bldg_GuardTower");
+            RandomMap.AddObjectReplacement("Pe_Bldg_LookoutTower", aiCivPrefix+"Bldg_LookoutTower");
+            RandomMap.AddObjectReplacement("Pe_Bldg_House", aiCivPrefix+"Bldg_House");
+            RandomMap.AddObjectReplacement("Pe_Bldg_Storehouse", aiCivPrefix+"Bldg_Storehouse");
+            RandomMap.AddObjectReplacement("Pe_Bldg_GuardTower", aiCivPrefix+"Bldg_GuardTower");
 
             // For civ 0 the AI walls map to the unprefixed wall names; every other civ uses its
             // own civ prefix.
@@ -393,18 +393,18 @@ public partial class RMScript : RandomMap
             }
             else
             {
-               RandomMap.AddObjectReplacement("Pe_WallStraight2", P02_CivString+"WallStraight2");
-               RandomMap.AddObjectReplacement("Pe_WallStraight5", P02_CivString+"WallStraight5");
-               RandomMap.AddObjectReplacement("Pe_WallConnector", P02_CivString+"WallConnector");
+               RandomMap.AddObjectReplacement("Pe_WallStraight2", aiCivPrefix+"WallStraight2");
+               RandomMap.AddObjectReplacement("Pe_WallStraight5", aiCivPrefix+"WallStraight5");
+               RandomMap.AddObjectReplacement("Pe_WallConnector", aiCivPrefix+"WallConnector");
             }
 
-            string P02vc = string.Format("A0{0}_", RandomMap.VariableGet("AIAlliance", 2));
-            RandomMap.AddObjectReplacement("A02_Bldg_WonderFoundation", P02vc+"Bldg_WonderFoundation");
-            RandomMap.AddObjectReplacement("Pe_Civ_Villager", P02vc+"Civ_Villager");
+            string aiPrefix = string.Format("A0{0}_", RandomMap.VariableGet("AIAlliance", 2));
+            RandomMap.AddObjectReplacement("A02_Bldg_WonderFoundation", aiPrefix+"Bldg_WonderFoundation");
+            RandomMap.AddObjectReplacement("Pe_Civ_Villager", aiPrefix+"Civ_Villager");
 
          //***P03 (village)***
-            var T0c = string.Format("A0{0}_", RandomMap.VariableGet("VillageAlliance", 3));
-            RandomMap.AddObjectReplacement("Eg_Civ_Villager", T0c+"Civ_Villager");
+            var villagePrefix = string.Format("A0{0}_", RandomMap.VariableGet("VillageAlliance", 3));
+            RandomMap.AddObjectReplacement("Eg_Civ_Villager", villagePrefix+"Civ_Villager");
       }
 
       private void FinishMapVisuals()
