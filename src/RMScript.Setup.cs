@@ -100,7 +100,7 @@ public partial class RMScript : RandomMap
       aiTownCenterLoc.Z = 383;
       float waveInterval = 130f;
       float firstWaveDelay = 120f;
-      string waveTarget = "364,0,429";
+      string waveSpawnLoc = "364,0,429";
       float priestWaveDelay = 480f;
       float priestWaveRandomDelay = 120f;
       // If "QuestID" is unset, -1 is passed on to the objective effects below.
@@ -230,9 +230,9 @@ public partial class RMScript : RandomMap
       aiPriestsDef.AddItem(aiPrefix + "spc_priest", aiPriestCount, 7f);
       aiPriestsDef.AddItem(aiPrefix + "civ_villager", aiVillagerCount, 7f);
       aiPriestsDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction(aiTempleLoc.X), RandomMap.ZMetersToFraction(aiTempleLoc.Z), 1);
-      RMScript.ObjectDef aiArmyDef = new RMScript.ObjectDef("Army 2");
-      aiArmyDef.AddItem(aiPrefix + "bldg_towncenter", 1, 0.0f);
-      aiArmyDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction(aiTownCenterLoc.X), RandomMap.ZMetersToFraction(aiTownCenterLoc.Z), 1);
+      RMScript.ObjectDef aiTownCenterDef = new RMScript.ObjectDef("Army 2");
+      aiTownCenterDef.AddItem(aiPrefix + "bldg_towncenter", 1, 0.0f);
+      aiTownCenterDef.PlaceAtLoc(aiPlayer, RandomMap.XMetersToFraction(aiTownCenterLoc.X), RandomMap.ZMetersToFraction(aiTownCenterLoc.Z), 1);
       RandomMap.SwitchToTrigger(RandomMap.CreateTrigger("Spyglass Spawn"));
       RandomMap.SetTriggerRunImmediately(true);
       RMScript.TriggerEffect_UnitCreate(humanPlayer, "SpyglassRevealer", spyglassLocString);
@@ -300,8 +300,8 @@ public partial class RMScript : RandomMap
         Z = 148
       });
       northPathPoints.Add(humanWonderLoc);
-      // Every wave, and the delayed priest wave, aims at this single target.
-      waveDirection.Add(waveTarget);
+      // Every wave, and the delayed priest wave, spawns at this single point by the AI base.
+      waveDirection.Add(waveSpawnLoc);
       List<RMScript.UnitDataSet> priestWave = new List<RMScript.UnitDataSet>();
       priestWave.Add(new RMScript.UnitDataSet(aiPrefix + "spc_priest", 2));
       for (int waveIndex = 0; waveIndex < waves.Count; ++waveIndex)
